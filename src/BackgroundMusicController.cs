@@ -110,7 +110,7 @@ public class BackgroundMusicController : MonoBehaviour {
 	}
 
 	
-	public void CheckBGMusicState()						//保证游戏结束和开始时 bgm的音量不受声音静止功能的影响 
+	public void CheckBGMusicState()
 	{
 		if (PlayerPrefsController.Instance.bgMusicState == AudioState.turnOn) {
 			// A volume of 0 means no volume was stored, so the default 0.5 is used.
@@ -123,7 +123,7 @@ public class BackgroundMusicController : MonoBehaviour {
 			}
 		} 
 		else {
-			audioSrc.volume = 0.5f;	
+			audioSrc.volume = 0;	
 		}
 	}
 }

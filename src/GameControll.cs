@@ -100,13 +100,13 @@ public class GameControll : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // move.life is set to -1 so this block runs once per death; Endfirst must not be
+        // PlayerController.life is set to -1 so this block runs once per death; Endfirst must not be
         // re-entered while the end fade is still running.
-        if (move.life == 0 && !death)
+        if (PlayerController.life == 0 && !death)
         {
             death = true;
             ismove = false;
-			move.life = -1;
+			PlayerController.life = -1;
             Endfirst();
 			// Restart is locked until Endthird sets enddonghua back to true at the end of the end
 			// animation.
@@ -247,7 +247,7 @@ public class GameControll : MonoBehaviour {
 		iTween.MoveTo(Fangzi1,iTween.Hash("y",-4f,"time",3.5f,"easetype","linear"));
 		iTween.MoveTo(Fangzi2,iTween.Hash("y",-4f,"time",3.5f,"easetype","linear"));
         //移动开始
-		move._instance.StartPosition ();
+		PlayerController._instance.StartPosition ();
     }
 
     void Endfirst()
@@ -311,8 +311,8 @@ public class GameControll : MonoBehaviour {
 
         isrestart = false;
         // Life is set to 6 again; Update treats exactly 0 as death.
-        move.life = 6;
-        move._instance.HPxianshi();
+        PlayerController.life = 6;
+        PlayerController._instance.HPxianshi();
 		playlife.gameObject.SetActive (false);
         gamescore.gameObject.SetActive(false);
 
@@ -376,8 +376,8 @@ public class GameControll : MonoBehaviour {
 			{
 			Score.point += 10;
 			}
-			move.life--;
-			move._instance.HPxianshi();
+			PlayerController.life--;
+			PlayerController._instance.HPxianshi();
 		}
 	}
 }
