@@ -103,7 +103,7 @@ public class PlayTests : Fresh
 	public void J4_BirdsComeFromTheRightAndEachFliesItsOwnPath()
 	{
 		Play(true);
-		Wait(1.6f);
+		for (int i = 0; i < 60 && Count<birdfly>() == 0; i++) Engine.Step(GameScene.step);
 		var bird = (birdfly)Object.FindObjectOfType(typeof(birdfly));
 		Assert.Matches(@"^Enemy[1-6]\(Clone\)$", bird.name);
 		Assert.True(bird.transform.position.x > 6 && bird.transform.position.y >= -2.7477f && bird.transform.position.y <= 2.0432f);
