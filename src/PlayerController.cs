@@ -132,7 +132,7 @@ public class PlayerController : MonoBehaviour
             {
                 transform.Translate(1 * RightSpeed*Time.deltaTime, -1 * DownSpeed*Time.deltaTime, 0, Space.Self);
             }
-            if ((po1.x > 0 && po2.x <= 0) || (po1.x <= 0 && po2.x >= 0)) 
+            if ((po1.x > 0 && po2.x <= 0) || (po1.x <= 0 && po2.x > 0)) 
             {
                 transform.Translate(1 * RightSpeed*Time.deltaTime, 1 * UpSpeed*Time.deltaTime, 0, Space.Self);
             }
