@@ -144,7 +144,7 @@ public class PlayerController : MonoBehaviour
     }
 	
 	public void StartPosition()
-	{iTween.MoveTo(gameObject,iTween.Hash("x",0,"y",1.3329f,"time",3.5f,"easetype","easeQutQuad","oncomplete","qiehuan","oncompletetarget",gameObject));			
+	{iTween.MoveTo(gameObject,iTween.Hash("x",0,"y",1.3329f,"time",3.5f,"easetype","easeOutQuad","oncomplete","qiehuan","oncompletetarget",gameObject));			
 	}
     void qiehuan()
     {
