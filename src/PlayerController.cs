@@ -35,7 +35,7 @@ public class PlayerController : MonoBehaviour
     public tk2dSprite life4;
     public tk2dSprite life5;
     public tk2dSprite life6;
-	public tk2dSprite Trail;
+	public tk2dSprite xunlu;
 	public tk2dSprite maiche;
     public GameObject camera;
     public tk2dSprite lefttishi;
@@ -46,7 +46,7 @@ public class PlayerController : MonoBehaviour
         _instance = this;
 		// Find only sees active objects by exact name; a missing one makes GetComponent throw
 		// here.
-		Trail = GameObject.Find("xunlu").GetComponent<tk2dSprite>();
+		xunlu = GameObject.Find("xunlu").GetComponent<tk2dSprite>();
 		maiche = GameObject.Find("maiche").GetComponent<tk2dSprite>();
         camera = GameObject.Find("tk2dCamera");
         life1 = GameObject.Find("life1").GetComponent<tk2dSprite>();
@@ -207,7 +207,7 @@ public class PlayerController : MonoBehaviour
 		IsInvincible = false;
 		// Stops blinking and restores full alpha so the sprites are not left hidden.
 		StopCoroutine("shanshuo");
-		Trail.color = new Color(255,255,255,1);
+		xunlu.color = new Color(255,255,255,1);
 		maiche.color = new Color(255,255,255,1);
 	}
 	
@@ -218,10 +218,10 @@ public class PlayerController : MonoBehaviour
 	{
 		while(true)
 		{
-			Trail.color = new Color(255,255,255,0);
+			xunlu.color = new Color(255,255,255,0);
 			maiche.color = new Color(255,255,255,0);
 			yield return new WaitForSeconds(0.18f);
-			Trail.color = new Color(255,255,255,1);
+			xunlu.color = new Color(255,255,255,1);
 			maiche.color = new Color(255,255,255,1);
 			yield return new WaitForSeconds(0.18f);
 		}
