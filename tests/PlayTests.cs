@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// J1–J14 and the spawner, through the loaded GameScene and its frames, as the start runs them.
+// The play jobs and the spawner, through the loaded GameScene and its frames, as the start runs them.
 public class PlayTests : Fresh
 {
 	readonly GameControll control;
@@ -35,7 +35,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J1_TitleScreen()
+	public void TitleScreen()
 	{
 		Assert.True(control.xuehua.particleSystem.isPlaying);
 		Assert.Equal("StartBgm", Music());
@@ -49,7 +49,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J2_StartFliesTheSleighInAndPlayBeginsWhenTheSkySlideEnds()
+	public void StartFliesTheSleighInAndPlayBeginsWhenTheSkySlideEnds()
 	{
 		control.StartButton.Click();
 		Assert.Equal("PlayBgm", Music());
@@ -81,7 +81,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J3_TouchSteersTheSleighInsideThePlayArea()
+	public void TouchSteersTheSleighInsideThePlayArea()
 	{
 		Play();
 		var at = new Vector3(0, 0, -0.3f);
@@ -100,7 +100,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J4_BirdsComeFromTheRightAndEachFliesItsOwnPath()
+	public void BirdsComeFromTheRightAndEachFliesItsOwnPath()
 	{
 		Play(true);
 		for (int i = 0; i < 60 && Count<birdfly>() == 0; i++) Engine.Step(GameScene.step);
@@ -121,7 +121,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J5_ABirdCostsALifeThenThreeSecondsOfBlinkingInvincibility()
+	public void ABirdCostsALifeThenThreeSecondsOfBlinkingInvincibility()
 	{
 		Play();
 		Input.touches.Add(new Vector2(800, 320));
@@ -151,7 +151,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J6_TheFloorCostsALifeAndAnotherEveryThreeSecondsOnIt()
+	public void TheFloorCostsALifeAndAnotherEveryThreeSecondsOnIt()
 	{
 		Play();
 		sleigh.transform.position = new Vector3(0, -2.7477f, -0.3f);
@@ -164,7 +164,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J7_PresentsRiseInPairsAndEveryThirdCollectedAddsALife()
+	public void PresentsRiseInPairsAndEveryThirdCollectedAddsALife()
 	{
 		Play(true);
 		Wait(3.1f);
@@ -206,7 +206,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J8_EveryFifteenSecondsTenPointsAndOneLifeLess()
+	public void EveryFifteenSecondsTenPointsAndOneLifeLess()
 	{
 		Play();
 		Input.touches.Add(new Vector2(800, 320));
@@ -219,7 +219,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J9_TheBestScoreIsKeptAcrossRuns()
+	public void TheBestScoreIsKeptAcrossRuns()
 	{
 		Score.point = 12;
 		Wait(0.1f);
@@ -237,7 +237,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J10_PauseFreezesPlayAndContinueResumes()
+	public void PauseFreezesPlayAndContinueResumes()
 	{
 		Play();
 		control.pausebutton.Click();
@@ -266,7 +266,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J11_GameOverShowsTheEndPanelAndLocksRestartUntilItEnds()
+	public void GameOverShowsTheEndPanelAndLocksRestartUntilItEnds()
 	{
 		GameOver();
 		Assert.Equal("EndBgm", Music());
@@ -286,7 +286,7 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J12_RestartFadesOutClearsTheSkyAndReturnsToTheTitle()
+	public void RestartFadesOutClearsTheSkyAndReturnsToTheTitle()
 	{
 		GameOver();
 		Score.point = 20;
@@ -311,13 +311,13 @@ public class PlayTests : Fresh
 	}
 
 	[Fact]
-	public void J13_ShareHandsTheShareTextToTheSDK()
+	public void ShareHandsTheShareTextToTheSDK()
 	{
 		Assert.Contains("share: 萌萌哒妹子来陪你看雪花", Printed(() => control.ShareButton.Click()));
 	}
 
 	[Fact]
-	public void J14_TheBackKeyQuits()
+	public void TheBackKeyQuits()
 	{
 		Wait(0.5f);
 		Assert.False(Application.quit);

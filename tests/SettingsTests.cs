@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J15–J19: the jobs that need no scene.
+// The jobs that need no scene.
 public class SettingsTests : Fresh
 {
 	static GameObject Camera(float x, float y)
@@ -12,7 +12,7 @@ public class SettingsTests : Fresh
 	}
 
 	[Fact]
-	public void J15_DefaultsAreWrittenOnFirstUseAndChangesAreSavedAndApplied()
+	public void DefaultsAreWrittenOnFirstUseAndChangesAreSavedAndApplied()
 	{
 		var prefs = PlayerPrefsController.Instance;
 		Assert.Equal(AudioState.turnOn, prefs.bgMusicState);
@@ -30,7 +30,7 @@ public class SettingsTests : Fresh
 	}
 
 	[Fact]
-	public void J15_MusicOffMutesTheMusicUntilItIsTurnedOnAgain()
+	public void MusicOffMutesTheMusicUntilItIsTurnedOnAgain()
 	{
 		Camera(0, 0);
 		var music = BackgroundMusicController.Instance;
@@ -45,7 +45,7 @@ public class SettingsTests : Fresh
 	}
 
 	[Fact]
-	public void J16_OneMusicControllerThatSwitchesClipsWithoutRestarting()
+	public void OneMusicControllerThatSwitchesClipsWithoutRestarting()
 	{
 		Camera(0, 0);
 		var music = BackgroundMusicController.Instance;
@@ -65,7 +65,7 @@ public class SettingsTests : Fresh
 	}
 
 	[Fact]
-	public void J17_SoundEffectsPlayAtTheCameraWithTheirVolume()
+	public void SoundEffectsPlayAtTheCameraWithTheirVolume()
 	{
 		Camera(1, 2);
 		var effects = EffectMusicController.Instance;
@@ -81,7 +81,7 @@ public class SettingsTests : Fresh
 	[InlineData(1024, 768, tk2dCameraResolutionOverride.AutoScaleMode.FitWidth)]
 	[InlineData(768, 1024, tk2dCameraResolutionOverride.AutoScaleMode.FitHeight)]
 	[InlineData(640, 1136, tk2dCameraResolutionOverride.AutoScaleMode.FitWidth)]
-	public void J18_ScreenFit(int width, int height, tk2dCameraResolutionOverride.AutoScaleMode mode)
+	public void ScreenFit(int width, int height, tk2dCameraResolutionOverride.AutoScaleMode mode)
 	{
 		Screen.width = width;
 		Screen.height = height;
@@ -93,7 +93,7 @@ public class SettingsTests : Fresh
 	}
 
 	[Fact]
-	public void J19_GiftTurnsTo45DegreesIn5SecondsWhileDrifting()
+	public void GiftTurnsTo45DegreesIn5SecondsWhileDrifting()
 	{
 		var gift = new GameObject("gift").AddComponent<GiftMotion>();
 		gift.speed1 = 1;
